@@ -31,7 +31,7 @@ public static class Host
         }
         else if (words.Length > 0 && float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds) && !keys.Contains(KeyCode.None))
         {
-            for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++) Engine.RunFrame(0.02f, keys);
+            for (int frame = (int)Math.Round(seconds / 0.02f); frame > 0; frame--) Engine.RunFrame(0.02f, keys);
         }
         else return "type SECONDS [KEY ...] or send MESSAGE";
         return Report();

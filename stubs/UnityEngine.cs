@@ -87,7 +87,7 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T AddComponent<T>() where T : Component, new() { var component = new T { gameObject = this }; components.Add(component); return component; }
         public void SendMessage(string methodName) { foreach (var component in components.ToList()) Engine.Call(component, methodName); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.tag == tag && o.activeSelf && !o.destroyed).ToArray();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(o => o.tag == tag).ToArray();
 
         internal GameObject Clone()
         {
@@ -148,10 +148,12 @@ namespace UnityEngine
             StartScripts();
         }
 
+        internal static IEnumerable<GameObject> Live() => objects.Where(o => o.activeSelf && !o.destroyed);
+
         // Unity calls Start once, before a script's first Update.
         static List<MonoBehaviour> StartScripts()
         {
-            var scripts = objects.Where(o => o.activeSelf && !o.destroyed).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
+            var scripts = Live().SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
             foreach (var script in scripts) if (started.Add(script)) Call(script, "Start");
             return scripts;
         }
@@ -164,7 +166,7 @@ namespace UnityEngine
             Input.held = new HashSet<KeyCode>(keys);
             foreach (var script in StartScripts()) if (objects.Contains(script.gameObject)) Call(script, "Update");
 
-            var bodies = objects.Where(o => o.activeSelf && !o.destroyed && o.GetComponent<Rigidbody2D>() != null).ToList();
+            var bodies = Live().Where(o => o.GetComponent<Rigidbody2D>() != null).ToList();
             foreach (var body in bodies) body.transform.position += body.GetComponent<Rigidbody2D>().velocity * deltaTime;
             var now = new HashSet<(GameObject, GameObject)>();
             for (int i = 0; i < bodies.Count; i++)
