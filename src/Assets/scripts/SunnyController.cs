@@ -51,8 +51,8 @@ public class SunnyController : MonoBehaviour
                 if( timer < 10){
                     subtimer += Time.deltaTime;
                     if(subtimer > 1){
-                        if(FindClosetPlayer() != null){
-                            GetComponent<Rigidbody2D>().AddForce((FindClosetPlayer().transform.position - transform.position).normalized * hardLevel);
+                        if(FindClosestPlayer() != null){
+                            GetComponent<Rigidbody2D>().AddForce((FindClosestPlayer().transform.position - transform.position).normalized * hardLevel);
                             subtimer = 0;
                         }
                         else{
@@ -133,7 +133,7 @@ public class SunnyController : MonoBehaviour
     public void IsWin(){
         isWin = true;
     }
-    private GameObject FindClosetPlayer(){
+    private GameObject FindClosestPlayer(){
         if(players[0] == null){ 
             return players[1];
         }
