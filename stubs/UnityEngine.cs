@@ -81,7 +81,6 @@ namespace UnityEngine
             if (!prefab) Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();

@@ -47,7 +47,7 @@ public class SafezoneRandomer : MonoBehaviour
             notGen = false;
             timeCountDown.enabled = true;
             Debug.Log("boss dead animate");
-            DestroyImmediate(boss.gameObject);
+            DestroyImmediate(boss);
             boss = null;
         }
         
