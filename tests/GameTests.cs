@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/JOBS.md through the example's scenes, then the rules those jobs rest on.
+// Each thing a player can do, through the example's scenes, then the rules those rest on.
 public class GameTests
 {
     static string Play(params string[] lines) => lines.Select(Host.Play).ToList().Last();
